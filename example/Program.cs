@@ -59,7 +59,7 @@ public static class Game
         foreach (var c in new[] { "hitClip", "coinClip", "keyClip", "killEnemyClip" }) Set(player, c, new AudioClip { name = c });
         new GameObject().AddComponent<AudioSource>().gameObject.AddComponent<GameSession>();
         Box("Heart", 2, 0.5f, 0.5f, true);
-        if (princess) Box("Princess", 4, 0.5f, 1).AddComponent<AudioSource>().gameObject.AddComponent<Princess>().GetComponent<AudioSource>().clip = new AudioClip { name = "princess" };
+        if (princess) Box("Princess", 4, 0.5f, 1).AddComponent<Princess>().gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = "princess" };
         Box("Key", princess ? 6 : 4, 0.5f, 0.5f, true);
     }
 
