@@ -21,15 +21,14 @@ public class Menu : MonoBehaviour {
 
 
 
-        // A missing key reads as "False". The winner objects stay active only after the last level
-        // has stored "True".
+        // A missing key reads as "False". The winner objects stay active only on the first visit
+        // after the last level has stored "True"; the flag is then cleared.
         if (PlayerPrefs.GetString("Winner", "False").Equals("False"))
         {
             winnerCanvasObject.SetActive(false);
             winnerGameObject.SetActive(false);
-
-            PlayerPrefs.SetString("Winner", "False");
         }
+        PlayerPrefs.SetString("Winner", "False");
         
 
         // Both settings default to "ON", so a first run has sound and music enabled.

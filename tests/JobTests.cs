@@ -61,6 +61,9 @@ public class JobTests
     {
         Assert.Matches("Level2: .*music playing\n(.*\n)*Main: winner screen shown", Play("start", "right 40", "wait 100", "right 60", "wait 100"));
         Assert.Single(FindObjectsOfType<MyBackgroundMusic>());
+        SceneManager.LoadScene(0);
+        Engine.Frame();
+        Assert.StartsWith("Main: winner screen hidden", Game.Status());
     }
 
     [Fact]
